@@ -10,13 +10,19 @@ public class PrefsTests
      return Host.objects.Find(o => o.name == "PrefsDisplay(Clone)").GetComponent<AudioSource>();
    }
 
-   [Fact]
-   public void SettingsStoreTheSchemeAndTheDraggedVolumeAndRebuildTheScene()
+   private static GameObject OpenSettings()
    {
      GameObject theMaster = Play.Start();
      Play.Wait(1);
      Play.Click(320, 262);
      Play.Wait(0.5F);
+     return theMaster;
+   }
+
+   [Fact]
+   public void SettingsStoreTheSchemeAndTheDraggedVolumeAndRebuildTheScene()
+   {
+     GameObject theMaster = OpenSettings();
      Assert.True(Play.Shows("grid WhiteSelector [White Red Green Blue] selected 3 at 120,150 400x52"));
      Assert.True(Play.Shows("slider SliderGuide 800 at 214,290 211x12"));
      Play.Click(170, 176);
@@ -45,10 +51,7 @@ public class PrefsTests
    [Fact]
    public void ClosingWithTheSameSchemeGoesBackToTheMenu()
    {
-     GameObject theMaster = Play.Start();
-     Play.Wait(1);
-     Play.Click(320, 262);
-     Play.Wait(0.5F);
+     GameObject theMaster = OpenSettings();
      Play.Click(320, 432);
      Play.Wait(0.4F);
      Assert.True(theMaster);
