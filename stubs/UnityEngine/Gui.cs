@@ -72,7 +72,7 @@ public static class GUI
      if (Take(position) && Host.held) sliding = position;
      if (Host.held && sliding == position)
        value = leftValue + (rightValue - leftValue) * Mathf.Clamp01((matrix.Unapply(Host.mouse).x - position.x) / position.width);
-     Draw($"slider {slider.name} {value:0}", position);
+     Draw($"slider {slider.name} {value:0.#}", position);
      return value;
    }
 
