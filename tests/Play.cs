@@ -36,7 +36,8 @@ public static class Play
      Frames((int)Math.Round(theSeconds * 60));
    }
 
-   // The mouse reaches the point a frame before it presses there.
+   // The mouse reaches the point a frame before it presses there; Host.sounds then holds only the
+   // sounds of this click.
    public static void Click(float x, float y)
    {
      Host.sounds.Clear();

@@ -39,7 +39,8 @@ public static class Host
      return theObject;
    }
 
-   // Screen points are pixels from the top left; each press, move or release waits for a frame.
+   // Screen points are pixels from the top left; the next frame hands a press or release to the
+   // GUI, then to the object under the mouse.
    public static void Press(float x, float y)
    {
      mouse = pressPoint = new Vector2(x, y);
@@ -81,9 +82,9 @@ public static class Host
      // A routine resumes once its wait is over; one that an object's destruction stopped is dropped.
      var theRoutines = itsRoutines;
      itsRoutines = new List<(MonoBehaviour, IEnumerator, int)>();
-     foreach (var theRoutine in theRoutines)
-       if (theRoutine.until <= frame && theRoutine.owner) Resume(theRoutine.owner, theRoutine.routine);
-       else if (theRoutine.owner) itsRoutines.Add(theRoutine);
+     foreach (var theRoutine in theRoutines.Where(r => r.owner))
+       if (theRoutine.until <= frame) Resume(theRoutine.owner, theRoutine.routine);
+       else itsRoutines.Add(theRoutine);
      // OnGUI runs once for the frame's mouse event, if any, then once more to draw the frame.
      bool isEvent = pending;
      DrawGui(theBehaviours);
