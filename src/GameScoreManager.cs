@@ -1,4 +1,3 @@
-using Boo.Lang.Runtime;
 using UnityEngine;
 using System;
 
@@ -119,14 +118,14 @@ public class GameScoreManager : MonoBehaviour
 			if (itsActiveFlag)
 			{
 				// Score is held in tenths, e.g. 873 is shown as "87.3".
-				GUI.Label(new Rect(545, 400, 60, 20), RuntimeServices.op_Addition(RuntimeServices.op_Addition((itsLongScore / 10).ToString(), "."), (itsLongScore % 10).ToString("D1")), itsScoreStyle);
+				GUI.Label(new Rect(545, 400, 60, 20), (itsLongScore / 10).ToString() + "." + (itsLongScore % 10).ToString("D1"), itsScoreStyle);
 			}
 			else
 			{
 				// After StopGame the last game's score stays on screen until a new game starts.
 				if (itsScoreFlag)
 				{
-					GUI.Label(new Rect(120, 430, 400, 40), RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("直前の成績は ", (itsLongScore / 10).ToString()), "."), (itsLongScore % 10).ToString("D1")), " 点"), itsResultStyle);
+					GUI.Label(new Rect(120, 430, 400, 40), "直前の成績は " + (itsLongScore / 10).ToString() + "." + (itsLongScore % 10).ToString("D1") + " 点", itsResultStyle);
 				}
 			}
 		}

@@ -1,4 +1,3 @@
-using Boo.Lang.Runtime;
 using UnityEngine;
 using System;
 using System.Collections;
@@ -64,7 +63,7 @@ public class HelpManager : MonoBehaviour
 		GUI.matrix = itsGuiMatrix;
 		GUI.Label(new Rect(20, 20, 600, 400), itsHelpStrings[itsHelpPage], itsHelpStyle);
 		GUI.Label(new Rect(50, 438, 100, 20), "page :", itsPageLtStyle);
-		GUI.Label(new Rect(22, 438, 100, 20), RuntimeServices.op_Addition(RuntimeServices.op_Addition((object)(itsHelpPage + 1), " / "), (object)itsHelpSize), itsPageRtStyle);
+		GUI.Label(new Rect(22, 438, 100, 20), (itsHelpPage + 1) + " / " + itsHelpSize, itsPageRtStyle);
 		if (!itsCloseRequest)
 		{
 			if (GUI.Button(new Rect(304, 432, 32, 32), string.Empty, itsCloseBtnStyle))

@@ -1,4 +1,3 @@
-using Boo.Lang.Runtime;
 using UnityEngine;
 using System;
 
@@ -33,7 +32,7 @@ public class TryDisplayController : MonoBehaviour
 			// Copies of the template are placed below it and reparented, so index i sits i*0.5
 			// lower.
 			displayObject = ((GameObject)UnityEngine.Object.Instantiate(templateObject, basePosition - new Vector3(0, index * 0.5f, 0), Quaternion.identity));
-			displayObject.name = RuntimeServices.op_Addition("TryDisplay", index.ToString("D1"));
+			displayObject.name = "TryDisplay" + index.ToString("D1");
 			displayTransform = displayObject.transform;
 			displayTransform.parent = parentTransform;
 			itsDisplayRenderers[index] = displayTransform.renderer;
