@@ -64,9 +64,8 @@ public class GameScoreManager : MonoBehaviour
 						// Score falls 20 per second from 1000, e.g. 11 s elapsed gives ceil(40*20)
 						// = 800; it reaches 0 at 51 s.
 						itsShortScore = Mathf.CeilToInt((51 - elapsedTime) * 20);
-						float shortHeight = itsShortScore * 0.003f;
 						Vector3 shortPosition = itsDisplayShortTransform.localPosition;
-						shortPosition.y = shortHeight;
+						shortPosition.y = itsShortScore * 0.003f;
 						itsDisplayShortTransform.localPosition = shortPosition;
 					}
 					else
@@ -76,9 +75,8 @@ public class GameScoreManager : MonoBehaviour
 						if (0 < itsShortScore)
 						{
 							itsShortScore = 0;
-							int zeroHeight = 0;
 							Vector3 emptyPosition = itsDisplayShortTransform.localPosition;
-							emptyPosition.y = zeroHeight;
+							emptyPosition.y = 0;
 							itsDisplayShortTransform.localPosition = emptyPosition;
 							itsHost.TimeOut();
 						}
@@ -87,9 +85,8 @@ public class GameScoreManager : MonoBehaviour
 					if (itsShortScore < itsLongScore)
 					{
 						itsLongScore = itsShortScore;
-						float longHeight = itsLongScore * 0.003f;
 						Vector3 longPosition = itsDisplayLongTransform.localPosition;
-						longPosition.y = longHeight;
+						longPosition.y = itsLongScore * 0.003f;
 						itsDisplayLongTransform.localPosition = longPosition;
 					}
 				}
@@ -101,9 +98,8 @@ public class GameScoreManager : MonoBehaviour
 				if (itsShortScore < 1000)
 				{
 					itsShortScore = Mathf.Min(itsShortScore + Mathf.FloorToInt(3000 * Time.deltaTime), 1000);
-					float refillHeight = itsShortScore * 0.003f;
 					Vector3 refillPosition = itsDisplayShortTransform.localPosition;
-					refillPosition.y = refillHeight;
+					refillPosition.y = itsShortScore * 0.003f;
 					itsDisplayShortTransform.localPosition = refillPosition;
 				}
 			}
@@ -138,13 +134,11 @@ public class GameScoreManager : MonoBehaviour
 	{
 		itsShortScore = 1000;
 		itsLongScore = 1000;
-		float shortHeight = itsShortScore * 0.003f;
 		Vector3 shortPosition = itsDisplayShortTransform.localPosition;
-		shortPosition.y = shortHeight;
+		shortPosition.y = itsShortScore * 0.003f;
 		itsDisplayShortTransform.localPosition = shortPosition;
-		float longHeight = itsLongScore * 0.003f;
 		Vector3 longPosition = itsDisplayLongTransform.localPosition;
-		longPosition.y = longHeight;
+		longPosition.y = itsLongScore * 0.003f;
 		itsDisplayLongTransform.localPosition = longPosition;
 		itsActiveFlag = true;
 		itsDisplayShortRenderer.enabled = true;
@@ -168,9 +162,8 @@ public class GameScoreManager : MonoBehaviour
 	{
 		itsStartTime = Time.time;
 		itsShortScore = 1000;
-		float shortHeight = itsShortScore * 0.003f;
 		Vector3 shortPosition = itsDisplayShortTransform.localPosition;
-		shortPosition.y = shortHeight;
+		shortPosition.y = itsShortScore * 0.003f;
 		itsDisplayShortTransform.localPosition = shortPosition;
 		itsTimerFlag = true;
 	}

@@ -25,8 +25,7 @@ public class LoopAudio : MonoBehaviour
 	
 	public virtual void PlayAudio(float theDelay)
 	{
-		int phase = itsPhase;
-		if (phase == 0)
+		if (itsPhase == 0)
 		{
 			if (0 < theDelay)
 			{
@@ -46,7 +45,7 @@ public class LoopAudio : MonoBehaviour
 		{
 			// Play during fade-out reverses the fade from the current level instead of starting a
 			// second coroutine.
-			if (phase == 3)
+			if (itsPhase == 3)
 			{
 				if (0 < theDelay)
 				{
@@ -66,9 +65,8 @@ public class LoopAudio : MonoBehaviour
 	
 	public virtual void StopAudio(float theDelay)
 	{
-		int phase = itsPhase;
 		// Stop has no effect when stopped or already fading out.
-		if (phase == 2 || phase == 1)
+		if (itsPhase == 2 || itsPhase == 1)
 		{
 			itsPhase = 3;
 			if (0 < theDelay)
